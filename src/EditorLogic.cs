@@ -1,0 +1,48 @@
+using UnityEngine;
+
+public class EditorLogic : MonoBehaviour
+{
+
+    public float CellWidth = 1;
+    public float CellHeight = 1;
+    public float Width = 20f;
+    public float Height = 15f;
+    public Color color = Color.white;
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+	
+    // Update is called once per frame
+    void Update()
+    {
+	    
+    }
+
+    void OnDrawGizmos()
+    {
+        var position = Camera.current.transform.position;
+        Gizmos.color = color;
+
+        var i = 0.0f;
+        // A zero cell size would never advance the loops below.
+        if (CellHeight == 0 || CellWidth == 0) return;
+        // Lines run from the origin to Width times CellWidth, but this loop steps i in cell units
+        // up to Height + 1. With CellHeight 2 and Height 15, rows are drawn at 0, 2 and so on up
+        // to 16.
+        while (i < Height + 1)
+        {
+            Gizmos.DrawLine(new Vector3(0, Mathf.Floor(i / CellHeight) * CellHeight, 0), new Vector3(Width * CellWidth, Mathf.Floor(i / CellHeight) * CellHeight, 0));
+            i += CellHeight;
+        }
+        i = 0;
+        // Columns follow the same stepping rule as the rows above.
+        while (i < Width + 1)
+        {
+            Gizmos.DrawLine(new Vector3(Mathf.Floor(i / CellWidth) * CellWidth, 0, 0), new Vector3(Mathf.Floor(i / CellWidth) * CellWidth, Height * CellHeight, 0));
+            i += CellWidth;
+        }
+    }
+}
