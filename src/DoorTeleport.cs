@@ -22,7 +22,7 @@ public class DoorTeleport : MonoBehaviour {
         print("Player enter");
 
         // Loads only while the player stands in the door and pushes the vertical axis upward.
-        if (other.gameObject.tag.Equals("Player") && Input.GetAxis("vertical") > 0)
+        if (other.gameObject.tag.Equals("Player") && Input.GetAxis("Vertical") > 0)
         {
             print("Player load");
             Application.LoadLevel("level1");

@@ -29,17 +29,15 @@ public class EditorLogic : MonoBehaviour
         var i = 0.0f;
         // A zero cell size would never advance the loops below.
         if (CellHeight == 0 || CellWidth == 0) return;
-        // Lines run from the origin to Width times CellWidth, but this loop steps i in cell units
-        // up to Height + 1. With CellHeight 2 and Height 15, rows are drawn at 0, 2 and so on up
-        // to 16.
-        while (i < Height + 1)
+        // One row at each cell boundary from the origin up to Height times CellHeight.
+        while (i <= Height * CellHeight)
         {
             Gizmos.DrawLine(new Vector3(0, Mathf.Floor(i / CellHeight) * CellHeight, 0), new Vector3(Width * CellWidth, Mathf.Floor(i / CellHeight) * CellHeight, 0));
             i += CellHeight;
         }
         i = 0;
         // Columns follow the same stepping rule as the rows above.
-        while (i < Width + 1)
+        while (i <= Width * CellWidth)
         {
             Gizmos.DrawLine(new Vector3(Mathf.Floor(i / CellWidth) * CellWidth, 0, 0), new Vector3(Mathf.Floor(i / CellWidth) * CellWidth, Height * CellHeight, 0));
             i += CellWidth;

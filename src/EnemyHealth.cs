@@ -29,7 +29,7 @@ public class EnemyHealth : MonoBehaviour {
 
     public void receiveDamage(int dmg)
     {
-        if (!invincible)
+        if (!invincible && !isHit)
         {
             StartCoroutine(WasHit(dmg));
         }

@@ -21,12 +21,11 @@ public class KeyController : MonoBehaviour
             {
                 player.keyCollected();
                 renderer.enabled = false;
-            }
 
-            // Runs for any collider, not only the player. It needs an object named KeyGUI in the
-            // scene.
-            GameObject gui = GameObject.Find("KeyGUI");
-            gui.GetComponent<KeyGUIController>().showKey();
+                // Runs only for the player. It needs an object named KeyGUI in the scene.
+                GameObject gui = GameObject.Find("KeyGUI");
+                gui.GetComponent<KeyGUIController>().showKey();
+            }
         }
     }
 }

@@ -81,8 +81,8 @@ public class SkeletonController : MonoBehaviour
         if (hitButton)
         {   
             // Damage is applied on every physics step while hitButton is true, which lasts 0.4 s.
-            // An enemy that is immune ignores none of these hits, because receiveDamage does not
-            // check isHit.
+            // An enemy that is immune after a hit ignores the rest, because receiveDamage checks
+            // isHit.
             var list = Physics2D.OverlapCircleAll(attackBox.position, 0.5f, whatIsEnemy);
             foreach (var l in list)
             {
