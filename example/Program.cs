@@ -82,7 +82,7 @@ var guiAfterHero = level.keyGui.renderer.enabled;
 level.door.SendMessage("OnTriggerEnter2D", heroCollider);
 Show(6, $"KeyGUI shown after the enemy {guiAfterEnemy}, after the hero {guiAfterHero}; door without key [{withoutKey}], with key [{Requests()}]");
 
-level = Rebuild();
+level = DemoLevel.Load();
 level.doorTeleport.SendMessage("OnTriggerStay2D", level.hero.GetComponent<Collider2D>());
 var standing = Requests();
 Input.axes["Vertical"] = 1;
@@ -90,34 +90,34 @@ level.doorTeleport.SendMessage("OnTriggerStay2D", level.hero.GetComponent<Collid
 Input.axes["Vertical"] = 0;
 Show(7, $"standing [{standing}], pushing up [{Requests()}]");
 
-level = Rebuild();
+level = DemoLevel.Load();
 level.deathLine.SendMessage("OnTriggerEnter2D", level.enemy.GetComponent<Collider2D>());
 var enemyOnLine = Requests();
 SkeletonController.bones = 2;
 level.deathLine.SendMessage("OnTriggerEnter2D", level.hero.GetComponent<Collider2D>());
 Show(9, $"enemy [{enemyOnLine}], hero [{Requests()}], bones {SkeletonController.bones}");
 
-level = Rebuild();
+level = DemoLevel.Load();
 level.health.health = 0;
 level.hero.SendMessage("OnTriggerStay2D", level.enemy.GetComponent<Collider2D>());
 Show(4, $"hit at health 0: [{Requests()}]");
 
-level = Rebuild();
+level = DemoLevel.Load();
 var menu = level.menu.GetComponent<MenuController>();
 menu.LoadLevel(2);
 menu.QuitApplikation();
 Show(11, $"menu buttons: [{Requests()}]");
 
-level = Rebuild();
+level = DemoLevel.Load();
 SkeletonController.bones = 2;
 Input.keysDown.Add(KeyCode.Escape);
 Engine.Frame();
 var escape = $"[{Requests()}], bones {SkeletonController.bones}";
-level = Rebuild();
+level = DemoLevel.Load();
 Input.keysDown.Add(KeyCode.R);
 Engine.Frame();
 var reload = Requests();
-level = Rebuild();
+level = DemoLevel.Load();
 var hero = level.hero;
 GameObject.Find("GameController").SendMessage("LoadLevel", 1);
 var levelOne = $"[{Requests()}], Hero left {(bool)hero}";
@@ -139,16 +139,6 @@ static string Requests()
     var requests = string.Join(", ", Application.requests);
     Application.requests.Clear();
     return requests;
-}
-
-// The first level is loaded again after a job that loads one, as its scene holds it at the start.
-static DemoLevel Rebuild()
-{
-    Engine.Reset();
-    var level = new DemoLevel();
-    Engine.Frame();
-    Application.requests.Clear();
-    return level;
 }
 
 /// <summary>
@@ -216,6 +206,17 @@ public class DemoLevel
         menu = Item<MenuController>("Menu");
         editor = Item<LevelEditor>("LevelEditor");
         grid = Item<EditorLogic>("EditorGrid");
+    }
+
+    // The first level loaded again, as its scene holds it at the start: an empty scene, this level
+    // and its first frame.
+    public static DemoLevel Load()
+    {
+        Engine.Reset();
+        var level = new DemoLevel();
+        Engine.Frame();
+        Application.requests.Clear();
+        return level;
     }
 
     public int IconsShown() => healthBar.GetComponentsInChildren<SpriteRenderer>().Count(r => r.enabled);

@@ -12,11 +12,8 @@ public class JobTests
 
     public JobTests()
     {
-        Engine.Reset();
         SkeletonController.bones = 0;
-        level = new DemoLevel();
-        Engine.Frame();
-        Application.requests.Clear();
+        level = DemoLevel.Load();
     }
 
     static void Frames(int count)
