@@ -3,10 +3,10 @@ using UnityEngine;
 public class GameController : MonoBehaviour {
 
     /// <summary>
-    /// Rows are level indices and columns x, y, z. Only level 1 has a start position (6, 12, 0), so
-    /// other rows give the origin.
+    /// Rows are the level indices 0 to 3 and columns x, y, z. Only level 1 has a start position
+    /// (6, 12, 0), so other rows give the origin.
     /// </summary>
-    float[,] startPos = new float[2, 3];
+    float[,] startPos = new float[4, 3];
 
     /// <summary>
     /// Fills the array in the constructor, before Start reads it.

@@ -32,6 +32,7 @@ public class SkeletonController : MonoBehaviour
     private float sideRadius = 0.3f; //Radius for checking if ground is touched at the side
 
     private bool hitButton = false;
+    private int hitPresses = 0;
 
     // Check for keys
     public bool hasLevelOneKey = false;
@@ -115,9 +116,11 @@ public class SkeletonController : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.F))
         {
+            var press = ++hitPresses;
             hitButton = true;
             yield return new WaitForSeconds(0.4f);
-            hitButton = false;
+            // Only the latest press ends the attack, so a second press keeps its full 0.4 s.
+            if (press == hitPresses) hitButton = false;
         }
     }
 

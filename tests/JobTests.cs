@@ -225,6 +225,12 @@ public class JobTests
         var hero = new GameObject("Hero");
         Engine.Frame();
         Assert.Equal(new Vector3(6, 12, 0), hero.transform.position);
+
+        // Level 3, which the door loads, has no start position of its own: the origin.
+        Application.loadedLevel = 3;
+        new GameObject("GameController").AddComponent<GameController>();
+        Engine.Frame();
+        Assert.Equal(new Vector3(0, 0, 0), hero.transform.position);
     }
 
     [Fact]
