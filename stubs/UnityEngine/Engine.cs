@@ -97,7 +97,6 @@ namespace UnityEngine
     public static class Application
     {
         public static int loadedLevel;
-        public static string loadedLevelName;
         public static readonly List<string> requests = new List<string>();
 
         public static void LoadLevel(int index)
@@ -110,7 +109,6 @@ namespace UnityEngine
         public static void LoadLevel(string name)
         {
             requests.Add("LoadLevel " + name);
-            loadedLevelName = name;
             Unload();
         }
 
