@@ -164,7 +164,6 @@ public class DemoLevel
         keyGui.AddComponent<SpriteRenderer>();
         keyGui.AddComponent<KeyGUIController>();
         new GameObject("Ground") { layer = GroundLayer }.AddComponent<Collider2D>().size = new Vector2(40, 1);
-        Camera.current = new GameObject("Main Camera").AddComponent<Camera>();
 
         hero = new GameObject("Hero") { tag = "Player" };
         hero.AddComponent<Rigidbody2D>();

@@ -23,7 +23,6 @@ public class EditorLogic : MonoBehaviour
 
     void OnDrawGizmos()
     {
-        var position = Camera.current.transform.position;
         Gizmos.color = color;
 
         var i = 0.0f;

@@ -55,7 +55,7 @@ public class GameController : MonoBehaviour {
 
     public void setStartPosition(int levelId)
     {
-        GameObject player = (GameObject.Find("Hero"));
+        GameObject player = GameObject.Find("Hero");
 
         if (player != null)
         {

@@ -14,8 +14,6 @@ public class Gumba : MonoBehaviour
     // Update is called once per frame
     void LateUpdate()
     {
-        var cols = GetComponentsInChildren<Collider2D>();
-
         var rigi = GetComponent<Rigidbody2D>();
         var trans = GetComponent<Transform>();
         // Steers only while not moving vertically, so the direction holds in the air.

@@ -78,12 +78,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) => parameters[name] = value;
     }
 
-    public class Camera : Behaviour
-    {
-        // The camera drawing the current gizmo pass; the host sets it.
-        public static Camera current;
-    }
-
     // Records each drawing with the colour it was drawn in.
     public static class Gizmos
     {
