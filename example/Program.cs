@@ -1,4 +1,4 @@
-// The start: does the engine's part. It builds one level the way its scene would hold it, plays a
+// Does the engine's part. It builds one level the way its scene would hold it, plays a
 // short scripted run with frames, input and contacts, and prints what the scripts did.
 using System;
 using System.Linq;
@@ -20,15 +20,15 @@ var run = body.velocity;
 var box = level.skeleton.attackBox.localPosition.x;
 Input.keysDown.Add(KeyCode.Space);
 Engine.Frame();
-Show(1, $"start at {start} with {iconsAtStart} health icons; run left {run}, FacingRight {level.hero.GetComponent<Animator>().parameters["FacingRight"]}, attackBox x {box}; jump {body.velocity}");
+Show("hero", $"start at {start} with {iconsAtStart} health icons; run left {run}, FacingRight {level.hero.GetComponent<Animator>().parameters["FacingRight"]}, attackBox x {box}; jump {body.velocity}");
 Input.axes["Horizontal"] = 1;
 Engine.Frame();
 Input.axes["Horizontal"] = 0;
 Engine.Frame();
 
-Show(12, $"requests at Start: {Requests()}");
-Show(13, $"parallax layer at {level.parallax.transform.position} under the hero at {level.hero.transform.position}");
-Show(14, $"marker renderer enabled: {level.marker.renderer.enabled}");
+Show("additive level", $"requests at Start: {Requests()}");
+Show("parallax", $"parallax layer at {level.parallax.transform.position} under the hero at {level.hero.transform.position}");
+Show("markers", $"marker renderer enabled: {level.marker.renderer.enabled}");
 
 var walk = enemyBody.velocity;
 enemyBody.velocity = new Vector2(0, 0);
@@ -36,12 +36,12 @@ Engine.Frame();
 var turned = $"{enemyBody.velocity}, scale {level.enemy.transform.localScale}";
 enemyBody.velocity = new Vector2(-1, -2);
 Engine.Frame();
-Show(3, $"enemy walks {walk}; stopped, turns to {turned}; falling keeps {enemyBody.velocity}");
+Show("patrol", $"enemy walks {walk}; stopped, turns to {turned}; falling keeps {enemyBody.velocity}");
 enemyBody.velocity = new Vector2(0, 0);
 
 level.hero.SendMessage("OnTriggerStay2D", enemyCollider);
 level.hero.SendMessage("OnTriggerStay2D", enemyCollider);
-Show(4, $"touched twice: health {level.health.health}, icons shown {level.IconsShown()}, colour {level.hero.GetComponent<SpriteRenderer>().color}");
+Show("damage", $"touched twice: health {level.health.health}, icons shown {level.IconsShown()}, colour {level.hero.GetComponent<SpriteRenderer>().color}");
 Frames(30);
 
 var enemyHealth = level.enemy.GetComponent<EnemyHealth>();
@@ -52,7 +52,7 @@ Frames(30);
 var afterFirst = $"health {enemyHealth.health}, dangerous {enemyHealth.isDangerous()}";
 Input.keysDown.Add(KeyCode.F);
 Frames(3);
-Show(2, $"first hit: {afterFirst}, flicker {flicker}; second hit: collider enabled {enemyCollider.enabled}, velocity {enemyBody.velocity}, spin {enemyBody.angularVelocity}");
+Show("attack", $"first hit: {afterFirst}, flicker {flicker}; second hit: collider enabled {enemyCollider.enabled}, velocity {enemyBody.velocity}, spin {enemyBody.angularVelocity}");
 
 level.bone.SendMessage("OnTriggerEnter2D", heroCollider);
 level.bone.SendMessage("OnTriggerEnter2D", heroCollider);
@@ -60,18 +60,18 @@ var bonesText = new GameObject("BonesText");
 bonesText.AddComponent<Text>();
 bonesText.AddComponent<CollectedBones>();
 Engine.Frame();
-Show(5, $"bone taken twice: bones {SkeletonController.bones}, score \"{level.score.text}\", \"{bonesText.GetComponent<Text>().text}\"");
+Show("bones", $"bone taken twice: bones {SkeletonController.bones}, score \"{level.score.text}\", \"{bonesText.GetComponent<Text>().text}\"");
 
 var before = body.velocity;
 level.jumpPad.SendMessage("OnTriggerEnter2D", heroCollider);
-Show(8, $"jump pad pushes the hero from {before} to {body.velocity}");
+Show("jump pad", $"jump pad pushes the hero from {before} to {body.velocity}");
 
 level.editor.SendMessage("OnDrawGizmos");
 var cubes = Gizmos.drawn.Where(d => d.shape == "cube").ToList();
-Show(15, $"{cubes.Count} wire cubes, the last {cubes.Last().from} in {cubes.Last().color}");
+Show("level editor", $"{cubes.Count} wire cubes, the last {cubes.Last().from} in {cubes.Last().color}");
 Gizmos.drawn.Clear();
 level.grid.SendMessage("OnDrawGizmos");
-Show(16, $"{Gizmos.drawn.Count} grid lines, the last from {Gizmos.drawn.Last().from} to {Gizmos.drawn.Last().to}");
+Show("editor grid", $"{Gizmos.drawn.Count} grid lines, the last from {Gizmos.drawn.Last().from} to {Gizmos.drawn.Last().to}");
 
 level.key.SendMessage("OnTriggerEnter2D", enemyCollider);
 var guiAfterEnemy = level.keyGui.renderer.enabled;
@@ -80,7 +80,7 @@ var withoutKey = Requests();
 level.key.SendMessage("OnTriggerEnter2D", heroCollider);
 var guiAfterHero = level.keyGui.renderer.enabled;
 level.door.SendMessage("OnTriggerEnter2D", heroCollider);
-Show(6, $"KeyGUI shown after the enemy {guiAfterEnemy}, after the hero {guiAfterHero}; door without key [{withoutKey}], with key [{Requests()}]");
+Show("key and door", $"KeyGUI shown after the enemy {guiAfterEnemy}, after the hero {guiAfterHero}; door without key [{withoutKey}], with key [{Requests()}]");
 
 level = DemoLevel.Load();
 level.doorTeleport.SendMessage("OnTriggerStay2D", level.hero.GetComponent<Collider2D>());
@@ -88,25 +88,25 @@ var standing = Requests();
 Input.axes["Vertical"] = 1;
 level.doorTeleport.SendMessage("OnTriggerStay2D", level.hero.GetComponent<Collider2D>());
 Input.axes["Vertical"] = 0;
-Show(7, $"standing [{standing}], pushing up [{Requests()}]");
+Show("door teleport", $"standing [{standing}], pushing up [{Requests()}]");
 
 level = DemoLevel.Load();
 level.deathLine.SendMessage("OnTriggerEnter2D", level.enemy.GetComponent<Collider2D>());
 var enemyOnLine = Requests();
 SkeletonController.bones = 2;
 level.deathLine.SendMessage("OnTriggerEnter2D", level.hero.GetComponent<Collider2D>());
-Show(9, $"enemy [{enemyOnLine}], hero [{Requests()}], bones {SkeletonController.bones}");
+Show("death line", $"enemy [{enemyOnLine}], hero [{Requests()}], bones {SkeletonController.bones}");
 
 level = DemoLevel.Load();
 level.health.health = 0;
 level.hero.SendMessage("OnTriggerStay2D", level.enemy.GetComponent<Collider2D>());
-Show(4, $"hit at health 0: [{Requests()}]");
+Show("damage", $"hit at health 0: [{Requests()}]");
 
 level = DemoLevel.Load();
 var menu = level.menu.GetComponent<MenuController>();
 menu.LoadLevel(2);
 menu.QuitApplikation();
-Show(11, $"menu buttons: [{Requests()}]");
+Show("menu", $"menu buttons: [{Requests()}]");
 
 level = DemoLevel.Load();
 SkeletonController.bones = 2;
@@ -125,9 +125,9 @@ var controller = new GameObject("GameController").AddComponent<GameController>()
 hero = new GameObject("Hero");
 Engine.Frame();
 controller.QuitApplikation();
-Show(10, $"Escape {escape}; R [{reload}]; LoadLevel 1 {levelOne}, then the Hero starts at {hero.transform.position}; quit [{Requests()}]");
+Show("game keys", $"Escape {escape}; R [{reload}]; LoadLevel 1 {levelOne}, then the Hero starts at {hero.transform.position}; quit [{Requests()}]");
 
-static void Show(int job, string text) => Console.WriteLine($"job {job}: {text}");
+static void Show(string part, string text) => Console.WriteLine($"{part}: {text}");
 
 static void Frames(int count)
 {

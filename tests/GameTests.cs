@@ -6,11 +6,11 @@ using Xunit;
 // The stand-in's scene and input are static.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class GameTests
 {
     readonly DemoLevel level;
 
-    public JobTests()
+    public GameTests()
     {
         SkeletonController.bones = 0;
         level = DemoLevel.Load();
